@@ -1,0 +1,119 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelSetRest : MonoBehaviour 
+{
+	public Image clock1;
+	public Image clock2;
+	public Image clock3;
+	public Sprite pic1_1;
+	public Sprite pic1_2;
+	public Sprite pic2_1;
+	public Sprite pic2_2;
+	public Sprite pic3_1;
+	public Sprite pic3_2;
+	public Transform gou;
+
+	
+	internal void In()//in主菜单界面 移进 
+	{
+		gameObject.SetActive(true);
+		
+		// Start one canvas width to the right, so the panel slides in to the centre; screenW is
+		// set in SceneParentsCenter.Awake.
+		transform.localPosition = new Vector3(SceneParentsCenter.screenW, 0, 0);
+		
+		// The main menu is moved out only when the 0.2 s slide ends, so it stays visible behind
+		// the panel while it moves.
+		BTool.Move(transform, Vector3.zero, 0.2f, false, MoveEnd);
+		
+		// The default of 15 matches the first choice. A stored value other than 15, 30 or 60
+		// leaves the sprites and tick unchanged.
+		int maxPlayTime = PlayerPrefs.GetInt ("MaxPlayTime", 15);
+		SetClockImg (maxPlayTime);
+	}
+	
+	void MoveEnd()
+	{
+		SceneParentsCenter.instance.panelMainMenu.Out();
+	}
+	
+	internal void Out()//out主菜单界面 移出
+	{
+		SceneParentsCenter.instance.panelMainMenu.Refresh();
+		gameObject.SetActive(false);
+		SceneParentsCenter.instance.panelMainMenu.In();
+	}
+
+	/// <summary>
+	/// The chosen clock gets its _1 sprite, the other two their _2 sprite, and the tick moves to
+	/// the chosen clock's x.
+	/// </summary>
+	void SetClockImg(int interval){
+		Vector3 pos = gou.localPosition;
+		if (interval == 15) {
+			clock1.sprite = pic1_1;
+			clock2.sprite = pic2_2;
+			clock3.sprite = pic3_2;
+			pos.x = clock1.transform.localPosition.x;
+		}else if (interval == 30){
+			clock1.sprite = pic1_2;
+			clock2.sprite = pic2_1;
+			clock3.sprite = pic3_2;
+			pos.x = clock2.transform.localPosition.x;
+		}else if (interval == 60){
+			clock1.sprite = pic1_2;
+			clock2.sprite = pic2_2;
+			clock3.sprite = pic3_1;
+			pos.x = clock3.transform.localPosition.x;
+		}
+		gou.localPosition = pos;
+	}
+	
+	public void OnMenuCli (int num)//菜单点击
+	{
+		SoundPlayer.Play(SceneParentsCenter.instance.btnSound);
+		
+		switch (num)
+		{
+		case 1:
+			
+			break;
+		case 2:
+			
+			break;
+		}
+	}
+
+	public void OnTimeIntervalCli(int num){
+		SoundPlayer.Play (SceneParentsCenter.instance.btnSound);
+		switch (num) {
+		case 1:
+			PlayerPrefs.SetInt("MaxPlayTime", 15);
+			SetClockImg(15);
+			break;
+		case 2:
+			PlayerPrefs.SetInt("MaxPlayTime", 30);
+			SetClockImg(30);
+			break;
+		case 3:
+			PlayerPrefs.SetInt("MaxPlayTime", 60);
+			SetClockImg(60);
+			break;
+		}
+		// A running ChildTimeLock reloads the limit so the new value takes effect at once.
+		ChildTimeLock t = FindObjectOfType<ChildTimeLock>();
+		if(t){
+			t.LoadMaxPlayTime();
+		}
+
+	}
+	
+	//关闭按钮点击
+	public void Close()
+	{
+		SoundPlayer.Play(SceneParentsCenter.instance.btnSound);
+		
+		Out();
+	}
+}
