@@ -29,6 +29,7 @@ public class MainMenuUI : MonoBehaviour {
 
 
 		UmengUserStatistics.Run(false);
+		ChildTimeLock.Create();
 		
 		Fancy.SocialShare.Instance();
 

@@ -12,6 +12,10 @@ public class PanelLogin : MonoBehaviour
 	/// </summary>
 	internal void In()
 	{
+		gameObject.SetActive(true);
+		transform.localPosition = new Vector3(SceneParentsCenter.screenW, 0, 0);// 由右向左滑动
+		
+		BTool.Move(transform, Vector3.zero, 0.2f, false, MoveEnd);
 	}
 	
 	/// <summary>

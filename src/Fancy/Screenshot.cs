@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 namespace Fancy {
+    public delegate void ScreenshotDidGenerateSprite(Sprite sprite);
     public class Screenshot : MonoBehaviour {
         public AudioSource takePhotoSoundSource;
 

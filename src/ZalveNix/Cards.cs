@@ -1,5 +1,12 @@
 namespace ZalveNix {
 
+    public enum CardColor { Red, Blue, Green, Purple, Yellow }
+
+    /// <summary>
+    /// Forest, Sea and SpringFestival index arrays (0 to 2), so None lies outside.
+    /// </summary>
+    public enum Scenery { Forest, Sea, SpringFestival, None }
+
     /// <summary>
     /// Fields are readonly, so a card cannot change after it is built.
     /// </summary>
