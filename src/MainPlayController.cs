@@ -101,6 +101,7 @@ public class MainPlayController : MonoBehaviour {
 
 		if (defaultShowActive) {
 			DoStateTransition(State.Play, State.Activation);
+			_state = State.Activation;
 		} else {
 			SetState(MainPlayController.State.Play);
 		}

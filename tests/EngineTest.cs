@@ -19,6 +19,7 @@ public abstract class EngineTest {
         Restart();
         MainPlayController.defaultShowActive = false;
         ChildTimeLock.isPlayingGame = false;
+        ChildTimeLock.timeIsUp = false;
     }
 
     // A restart of the program: everything gone but the data folder.

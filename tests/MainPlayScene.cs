@@ -5,7 +5,8 @@ using UnityEngine.UI;
 using Vuforia;
 
 // The MainPlay scene as the scene and its prefabs would hold it, with blank placeholder art: the AR
-// camera, the controller object, the play UI and one image target per card under the environment.
+// camera, the controller object, the play UI, one image target per card, and the environment card's
+// target under the environment.
 public static class MainPlayScene {
     static GameObject Prefab(string path, Func<GameObject> build) { return Host.AddPrefab(path, build); }
 
@@ -86,11 +87,11 @@ public static class MainPlayScene {
         environment.forestPrefab = Prefab("Forest", () => new GameObject("Forest"));
         environment.seaPrefab = Prefab("Sea", () => new GameObject("Sea"));
         environment.springFestivalPrefab = Prefab("SpringFestival", () => new GameObject("SpringFestival"));
+        new GameObject("environment", typeof(TrackableBehaviour), typeof(EnvironmentTarget)).transform.SetParent(environment.transform, false);
         foreach (var card in Cards) {
-            var target = new GameObject(card, typeof(TrackableBehaviour), typeof(EnvironmentTarget), typeof(DynamicLoadingARTrackableEventHandler),
+            var target = new GameObject(card, typeof(TrackableBehaviour), typeof(DynamicLoadingARTrackableEventHandler),
                 typeof(MainPlayTrackableEventHelper), typeof(CardInfo));
             target.GetComponent<CardInfo>().cardIndex = Array.FindIndex(ZalveNix.CardStore.Instance.cards, c => c.name == card);
-            target.transform.SetParent(environment.transform, false);
         }
         return controller;
     }

@@ -10,6 +10,7 @@ using System.Threading;
 namespace CardServer {
     public static class Server {
         public static readonly List<Dictionary<string, string>> Feedback = new List<Dictionary<string, string>>();
+        public static readonly List<Dictionary<string, string>> Refused = new List<Dictionary<string, string>>();
 
         public static int Start(int port) {
             var listener = new TcpListener(IPAddress.Loopback, port);
@@ -68,15 +69,18 @@ namespace CardServer {
         }
 
         static (string, string) Answer(string method, string host, string path, string body) {
+            var form = new Dictionary<string, string>();
+            foreach (var pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
+                var kv = pair.Split('=', 2);
+                form[Decode(kv[0])] = kv.Length > 1 ? Decode(kv[1]) : "";
+            }
             if (host.Equals("www.cardserver.example", StringComparison.OrdinalIgnoreCase)
-                || path.StartsWith("/products/") || path.StartsWith("/Products/"))
+                || path.StartsWith("/products/") || path.StartsWith("/Products/")) {
+                Console.WriteLine("licence request refused: " + path + " " + body);
+                lock (Refused) Refused.Add(form);
                 return ("403 Forbidden", "refused");
+            }
             if (method == "POST" && path == "/Api/feedback") {
-                var form = new Dictionary<string, string>();
-                foreach (var pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
-                    var kv = pair.Split('=', 2);
-                    form[Decode(kv[0])] = kv.Length > 1 ? Decode(kv[1]) : "";
-                }
                 form.TryGetValue("content", out var text);
                 form.TryGetValue("mobile", out var mobile);
                 Console.WriteLine("feedback: content=" + text + " mobile=" + mobile);

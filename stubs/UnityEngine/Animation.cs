@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public class Animator : Behaviour {
-        public Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [System.NonSerialized] public Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public string state = "";
 
         public void SetBool(string name, bool value) { bools[name] = value; }

@@ -92,11 +92,18 @@ namespace UnityEngine {
         internal void HierarchyChanged(bool wasActive) {
             bool nowActive = activeInHierarchy;
             if (isAsset || wasActive == nowActive) return;
-            foreach (var g in Tree(true).ToList()) {
-                if (!g._activeSelf || g.destroyed) continue;
+            foreach (var g in ActiveBelow().ToList()) {
                 foreach (var c in g.components.ToList()) {
                     if (nowActive) c.Activate(); else c.Deactivate();
                 }
+            }
+        }
+
+        // This object and those below it whose own flags are all on.
+        IEnumerable<GameObject> ActiveBelow() {
+            yield return this;
+            foreach (var child in transform.children.Where(c => c.gameObject._activeSelf).ToList()) {
+                foreach (var g in child.gameObject.ActiveBelow()) yield return g;
             }
         }
 
