@@ -18,7 +18,7 @@ public class GestureTests : EngineTest {
         root = pitch.parent;
     }
 
-    static Touch T(float x, float y, TouchPhase p, float dx = 0, int id = 0) { return new Touch(new Vector2(x, y), new Vector2(dx, 0), p, id); }
+    static Touch T(float x, float y, TouchPhase p, float dx = 0) { return new Touch(new Vector2(x, y), new Vector2(dx, 0), p); }
     static void Set(params Touch[] t) { Input.SetTouches(t); Host.Frame(); }
     static void Tap(float x, float y) { Set(T(x, y, TouchPhase.Began)); Set(T(x, y, TouchPhase.Ended)); Host.Frames(2); }
     static int Yells { get { return Host.Sounds.Count(c => c.name == "giraffe yell"); } }
@@ -38,17 +38,17 @@ public class GestureTests : EngineTest {
         Assert.Equal(-70f, Pitch, 3);
 
         Host.Frame();
-        Set(T(400, 960, TouchPhase.Moved), T(680, 960, TouchPhase.Began, 0, 1));
-        Set(T(500, 960, TouchPhase.Moved, 100), T(780, 960, TouchPhase.Moved, 100, 1));
+        Set(T(400, 960, TouchPhase.Moved), T(680, 960, TouchPhase.Began));
+        Set(T(500, 960, TouchPhase.Moved, 100), T(780, 960, TouchPhase.Moved, 100));
         Assert.Equal(0.09f, root.localPosition.x, 2);
         Assert.Equal(-0.3f, root.localPosition.y, 3);
         Assert.Equal(1.5f, root.localPosition.z, 3);
 
-        Set(T(475, 960, TouchPhase.Moved, -25), T(605, 960, TouchPhase.Moved, 25, 1));
+        Set(T(475, 960, TouchPhase.Moved, -25), T(605, 960, TouchPhase.Moved, 25));
         Assert.Equal(1f, root.localPosition.z, 3);
-        Set(T(300, 960, TouchPhase.Moved, -175), T(780, 960, TouchPhase.Moved, 175, 1));
+        Set(T(300, 960, TouchPhase.Moved, -175), T(780, 960, TouchPhase.Moved, 175));
         Assert.Equal(0.8f, root.localPosition.z, 3);
-        Set(T(500, 960, TouchPhase.Moved, 200), T(580, 960, TouchPhase.Moved, -200, 1));
+        Set(T(500, 960, TouchPhase.Moved, 200), T(580, 960, TouchPhase.Moved, -200));
         Assert.Equal(3f, root.localPosition.z, 3);
         Assert.Equal(0.09f, root.localPosition.x, 2);
 

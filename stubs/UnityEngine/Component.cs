@@ -73,7 +73,6 @@ namespace UnityEngine {
             }
         }
         internal override bool isEnabled { get { return _enabled; } }
-        public bool isActiveAndEnabled { get { return _enabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour {
@@ -86,7 +85,5 @@ namespace UnityEngine {
         }
         public void StopAllCoroutines() { Host.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
-        public void CancelInvoke() { Host.CancelInvokes(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -1,9 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine): immediate-mode GUI; nothing is drawn, the last label is kept.
+// Stand-in for the Unity engine (UnityEngine): immediate-mode GUI; nothing is drawn.
 namespace UnityEngine {
     public static class GUI {
-        public static string lastLabel;
-
-        public static void Label(Rect position, string text, GUIStyle style) { lastLabel = text; }
+        public static void Label(Rect position, string text, GUIStyle style) { }
     }
 
     public class GUIStyle {

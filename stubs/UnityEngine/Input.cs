@@ -4,39 +4,35 @@ using System.Collections.Generic;
 namespace UnityEngine {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, B = 98, C = 99, Home = 278 }
+    public enum KeyCode { None = 0, Escape = 27, Home = 278 }
 
     public struct Touch {
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
 
-        public Touch(Vector2 position, Vector2 deltaPosition, TouchPhase phase, int fingerId = 0) {
+        public Touch(Vector2 position, Vector2 deltaPosition, TouchPhase phase) {
             this.position = position;
             this.deltaPosition = deltaPosition;
             this.phase = phase;
-            this.fingerId = fingerId;
         }
     }
 
     public static class Input {
         static Touch[] frameTouches = new Touch[0];
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-        static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3], mouseHeld = new bool[3];
+        static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3];
 
         public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration { get; set; } = new Vector3(0, -1, 0);
 
         public static int touchCount { get { return frameTouches.Length; } }
-        public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }
         public static Touch GetTouch(int index) { return frameTouches[index]; }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
 
         // Host side (stand-in only).
         public static void SetTouches(params Touch[] touches) { frameTouches = touches ?? new Touch[0]; }
@@ -44,13 +40,12 @@ namespace UnityEngine {
         public static void KeyUp(KeyCode key) { keysUp.Add(key); }
 
         public static void MouseDown(int button, Vector3 position) {
-            mouseDown[button] = mouseHeld[button] = true;
+            mouseDown[button] = true;
             mousePosition = position;
         }
 
         public static void MouseUp(int button, Vector3 position) {
             mouseUp[button] = true;
-            mouseHeld[button] = false;
             mousePosition = position;
         }
 
@@ -64,7 +59,6 @@ namespace UnityEngine {
 
         internal static void Reset() {
             EndFrame();
-            System.Array.Clear(mouseHeld);
             mousePosition = Vector3.zero;
             acceleration = new Vector3(0, -1, 0);
         }

@@ -14,7 +14,6 @@ namespace UnityEngine {
         [NonSerialized] string _name;
         public virtual string name { get { return _name; } set { _name = value; } }
 
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object o) { return o == null ? destroyed : ReferenceEquals(this, o); }

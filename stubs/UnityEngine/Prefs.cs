@@ -42,7 +42,6 @@ namespace UnityEngine {
         public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }
         public static void SetString(string key, string value) { Prefs[key] = value ?? ""; Save(); }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
 
         public static void Save() {
             var sb = new StringBuilder();
