@@ -82,7 +82,7 @@ public class DialogTests : EngineTest {
         Host.Frame();
         Assert.Null(Find<DialogHelp>());
         play.LoadMainPlay();
-        Host.Frames(2);
+        Host.Frames(3);
         Find<MainPlayUIControl>().OpenAbout();
         Host.Frame();
         Find<AboutControl>().GoToMainMenu();

@@ -107,10 +107,11 @@ public class MenuTests : EngineTest {
             Global.LoadScene("Riddles", type);
             Host.Frame();
             var loading = Find<Loading>();
-            var quan = loading.quan;
             Host.Frame();
             Assert.Same(type == Loading.TextType.Loading ? loading.loading : loading.loadingCamera, loading.text.texture);
-            Assert.Equal(350f, quan.localEulerAngles.z, 2);
+            Assert.Equal(350f, loading.quan.localEulerAngles.z, 2);
+            Host.Frame();
+            Assert.False(loading);
             Assert.Equal("Riddles", Host.LoadedLevel);
         }
     }

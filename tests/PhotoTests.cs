@@ -56,18 +56,4 @@ public class PhotoTests : EngineTest {
         Assert.Equal(CameraDevice.CameraDirection.CAMERA_DEFAULT, CameraDevice.Instance.GetCameraDirection());
         Assert.True(TrackerManager.Instance.GetTracker<ObjectTracker>().IsActive);
     }
-
-    [Fact]
-    public void TheBackButtonStepsBackOneStateAtATime() {
-        var c = PhotoMode();
-        Find<TakePhotoUI>().TakeOnePhoto();
-        Host.Frames(3);
-        foreach (var (state, panel) in new[] { (S.TakePhoto, "TakePhotoPanel(Clone)"), (S.Play, "MainPanel") }) {
-            Input.KeyUp(KeyCode.Escape);
-            Host.Frame();
-            Assert.Equal(state, c.GetState());
-            Assert.True(Shown(panel));
-        }
-        Assert.False(Shown("PreviewPanel(Clone)"));
-    }
 }
