@@ -40,11 +40,15 @@ namespace UnityEngine {
             }
         }
 
-        internal void Deactivate() {
+        internal void Disable() {
             if (enabledCalled) {
                 enabledCalled = false;
                 Messages.Send(this, "OnDisable");
             }
+        }
+
+        internal void Deactivate() {
+            Disable();
             Host.StopCoroutines(this);
         }
 
@@ -66,10 +70,7 @@ namespace UnityEngine {
                 _enabled = value;
                 if (go == null || go.isAsset || !go.activeInHierarchy) return;
                 if (value) Activate();
-                else if (enabledCalled) {
-                    enabledCalled = false;
-                    Messages.Send(this, "OnDisable");
-                }
+                else Disable();
             }
         }
         internal override bool isEnabled { get { return _enabled; } }

@@ -61,15 +61,14 @@ namespace UnityEngine {
         public Vector3 size = Vector3.one;
 
         internal override bool Hit(Ray ray, out float distance) {
-            var half = Vector3.Scale(size, transform.lossyScale) * 0.5f;
+            var s = Vector3.Scale(size, transform.lossyScale);
             var c = transform.TransformPoint(center);
+            float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, direction = { ray.direction.x, ray.direction.y, ray.direction.z };
+            float[] middle = { c.x, c.y, c.z }, half = { Mathf.Abs(s.x) * 0.5f, Mathf.Abs(s.y) * 0.5f, Mathf.Abs(s.z) * 0.5f };
             float near = 0f, far = float.MaxValue;
             distance = 0f;
             for (int i = 0; i < 3; i++) {
-                float o = i == 0 ? ray.origin.x : i == 1 ? ray.origin.y : ray.origin.z;
-                float d = i == 0 ? ray.direction.x : i == 1 ? ray.direction.y : ray.direction.z;
-                float lo = (i == 0 ? c.x : i == 1 ? c.y : c.z) - Mathf.Abs(i == 0 ? half.x : i == 1 ? half.y : half.z);
-                float hi = lo + 2f * Mathf.Abs(i == 0 ? half.x : i == 1 ? half.y : half.z);
+                float o = origin[i], d = direction[i], lo = middle[i] - half[i], hi = middle[i] + half[i];
                 if (Mathf.Abs(d) < 1e-9f) {
                     if (o < lo || o > hi) return false;
                     continue;
