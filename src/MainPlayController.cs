@@ -60,6 +60,8 @@ public class MainPlayController : MonoBehaviour {
 				Invoke ("GotoMainMenu", 1f);
 			}
 
+		} else {
+			defaultShowActive = false;
 		}
 	}
 

@@ -55,5 +55,11 @@ public class BackAndActivationTests : EngineTest {
         See("elephant");
         Assert.NotNull(GameObject.Find("elephant").GetComponentInChildren<ModelControl>());
         Assert.Equal("大象", Find<PlayPanelUI>().chineseText.text);
+        Host.SceneBuilder = MenuTests.Scenes;
+        Back();
+        Find<MainMenuUI>().GoToMainPlay();
+        Host.RunSeconds(0.5f);
+        Assert.Equal(State.Play, MainPlayController.Instance().GetState());
+        Assert.True(MainPlayController.Instance().mainPlayUI.mainPanel.activeSelf);
     }
 }

@@ -20,12 +20,14 @@ public class MenuTests : EngineTest {
 
     internal static string[] Loaded() { return Host.Log.Where(s => s.StartsWith("Loaded level ")).Select(s => s.Substring(13)).ToArray(); }
 
+    internal static void Scenes(string n) {
+        if (n == "MainMenu") Program.BuildMainMenu();
+        if (n == "Loading") BuildLoading();
+        if (n == "MainPlay") MainPlayScene.Build();
+    }
+
     static MainMenuUI Menu() {
-        Host.SceneBuilder = n => {
-            if (n == "MainMenu") Program.BuildMainMenu();
-            if (n == "Loading") BuildLoading();
-            if (n == "MainPlay") MainPlayScene.Build();
-        };
+        Host.SceneBuilder = Scenes;
         Host.LoadLevel("MainMenu");
         Host.Frame();
         return Find<MainMenuUI>();
