@@ -16,7 +16,7 @@ public class NumberScroll : MonoBehaviour
 	
 	public void SetCurr(int value)
 	{
-		curr = Mathf.Clamp(value, min, max);
+		curr = value;
 	}
 	
 	/// <summary>

@@ -75,18 +75,20 @@ namespace PritaDex
 				return;
 			}
 			
-			ActivationDidQuit callback = quitCallback;
-			HideUI();
-			if (callback != null)
-				callback(true);
+			Quit(true);
 		}
 		
 		public void Close()
 		{
+			Quit(false);
+		}
+		
+		static void Quit(bool withActivation)
+		{
 			ActivationDidQuit callback = quitCallback;
 			HideUI();
 			if (callback != null)
-				callback(false);
+				callback(withActivation);
 		}
 	}
 }
