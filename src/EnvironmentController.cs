@@ -122,8 +122,8 @@ public class EnvironmentController : MonoBehaviour {
 					break;
 				}
 				loadedSceneries [(int)currScenery] = currentScenery;
-				lastTargetParent = null; // clear the last target's reference to avoid bug.
 			}
+			lastTargetParent = null; // clear the last target's reference to avoid bug.
 
 			if (currentScenery) {
 				currentScenery.SetActive (true);

@@ -12,6 +12,8 @@ public class ExitConfirmation : MonoBehaviour
     /// </summary>
     private static string levelName;
 
+    bool closing;
+
     internal static void Show(string targetLevelName)
     {
         levelName = targetLevelName;
@@ -43,8 +45,11 @@ public class ExitConfirmation : MonoBehaviour
 
     void ScaleEnd()
     {
-        // Game time pauses only once the scale-in has ended.
-        Time.timeScale = 0;
+        // Game time pauses only once the scale-in has ended, unless a button already closes the dialog.
+        if (!closing)
+        {
+            Time.timeScale = 0;
+        }
     }
 
     void Out()
@@ -57,6 +62,7 @@ public class ExitConfirmation : MonoBehaviour
     public void Confirm()
     {
         SoundPlayer.Play(btnSound);
+        closing = true;
         // Time scale goes back to 1 before waiting. WaitForSeconds runs on scaled time and would
         // never finish at 0.
         Time.timeScale = 1;
@@ -73,6 +79,7 @@ public class ExitConfirmation : MonoBehaviour
     public void Cancel()
     {
         SoundPlayer.Play(btnSound);
+        closing = true;
         Time.timeScale = 1;
         StartCoroutine(CancelDelay());
     }

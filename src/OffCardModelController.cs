@@ -82,13 +82,13 @@ public class OffCardModelController : MonoBehaviour
 	{
 		var t = translationRoot;
 
-		t.localPosition = new Vector3 (0f, -0.3f, _defaultZ);
+		t.localPosition = new Vector3 (0f, _verticalRotationFlipped ? -0.3f + kFlippedOffsetY : -0.3f, _defaultZ);
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 
 		t = verticalRotationRoot;
 		t.localPosition = Vector3.zero;
-		t.localEulerAngles = new Vector3 (-15f, 0f, 0f);
+		t.localEulerAngles = _verticalRotationFlipped ? new Vector3 (15f, 0f, 180f) : new Vector3 (-15f, 0f, 0f);
 		t.localScale = Vector3.one;
 
 		// Must run after _offCardModel is assigned, since it sets the model's own yaw.
@@ -246,6 +246,7 @@ public class OffCardModelController : MonoBehaviour
 		if (_offCardModel != null) {
 			Debug.LogError ("Create the focus model more than once!");
 			Destroy (_offCardModel.gameObject);
+			Fish.canFishWander = true;
 		}
 		_offCardModel = null;
 		_modelControl = null;

@@ -39,6 +39,8 @@ public class UIAnimatorControl : MonoBehaviour {
 	}
 
 	public void PlayAnim2(){
+		playAnim = true;
+		myTime = 0f;
 		myAudioSource.Play ();
 	}
 

@@ -8,9 +8,9 @@ public class CatalogueTests : EngineTest {
     public void TheColourGroupsHoldTheirCardsInOrderAndCheckCardsLogsEach() {
         var s = CardStore.Instance;
         var groups = new[] { s.GetRedCards(), s.GetBlueCards(), s.GetGreenCards(), s.GetPurpleCards(), s.GetYellowCards() };
-        var ends = new[] { "tiger", "rabbit", "crocodile", "rocket", "snake", "SUV", "shark", "polar bear", "crab", "sparrow" };
-        Assert.Equal(s.cards.Take(96), groups.SelectMany(g => g));
-        Assert.Equal(new[] { 14, 18, 19, 20, 25 }, groups.Select(g => g.Length));
+        var ends = new[] { "tiger", "rabbit", "crocodile", "rocket", "snake", "SUV", "shark", "polar bear", "crab", "pigeon" };
+        Assert.Equal(s.cards, groups.SelectMany(g => g));
+        Assert.Equal(new[] { 14, 18, 19, 20, 31 }, groups.Select(g => g.Length));
         Assert.Equal(ends, groups.SelectMany(g => new[] { g[0].name, g.Last().name }));
         for (int i = 0; i < 5; i++) Assert.All(groups[i], c => Assert.Equal((CardColor)i, c.color));
         groups[0][0] = null;

@@ -8,8 +8,8 @@ using F = Vuforia.CameraDevice.FocusMode;
 public class GestureTests : EngineTest {
     Transform yaw, pitch, root;
 
-    void OffCard() {
-        MainPlayScene.Load();
+    void OffCard(bool load = true) {
+        if (load) MainPlayScene.Load();
         MainPlayScene.See("giraffe");
         MainPlayScene.Lose("giraffe");
         Host.Frame();
@@ -86,5 +86,33 @@ public class GestureTests : EngineTest {
         Assert.Equal(0, Yells);
         Tap(540, 960);
         Assert.Equal(1, Yells);
+    }
+
+    [Fact]
+    public void LiftingOneOfTwoFingersGoesOnTurningFromTheOtherWithoutAJump() {
+        OffCard();
+        Set(T(400, 960, TouchPhase.Began));
+        Set(T(400, 960, TouchPhase.Stationary), T(680, 960, TouchPhase.Began));
+        Set(T(500, 960, TouchPhase.Moved, 100), T(780, 960, TouchPhase.Moved, 100));
+        Set(T(500, 960, TouchPhase.Stationary), T(780, 960, TouchPhase.Ended));
+        Set(T(510, 960, TouchPhase.Moved, 10));
+        Assert.Equal(41f, yaw.localEulerAngles.y, 3);
+    }
+
+    [Fact]
+    public void AModelTakenOffItsCardWhileTheFrontCameraIsOnIsMirrored() {
+        var c = MainPlayScene.Load();
+        Find<PlayPanelUI>().EnterTakePhotoModeButtonPressed();
+        Host.Frame();
+        Find<TakePhotoUI>().SwitchCamera();
+        MainPlayScene.See("tiger");
+        c.BackButtonPressed();
+        OffCard(false);
+        Assert.Equal(0.2f, root.localPosition.y, 3);
+        Assert.Equal(15f, Pitch, 3);
+        Assert.Equal(180f, pitch.localEulerAngles.z, 3);
+        c.SwitchCamera();
+        Assert.Equal(-0.3f, root.localPosition.y, 3);
+        Assert.Equal(-15f, Pitch, 3);
     }
 }

@@ -74,4 +74,22 @@ public class ModelBehaviourTests : EngineTest {
         Host.RunSeconds(3f);
         Assert.NotNull(model.FindChild("Fx(Clone)"));
     }
+
+    [Fact]
+    public void TheUiAnimationSwitchesToItsSecondSequenceWithItsSound() {
+        Sprite[] Sprites() { return new[] { Sprite.Create(new Texture2D(4, 4, TextureFormat.RGB24, false), new Rect(0, 0, 4, 4), Vector2.zero) }; }
+        var ui = Make<UIAnimatorControl>(Vector3.zero, u => {
+            u.anim1 = Sprites();
+            u.anim2 = Sprites();
+            u.myImage = u.GetComponent<UnityEngine.UI.Image>();
+            u.myAudioSource = u.GetComponent<AudioSource>();
+            u.myAudioSource.clip = Program.Silence("tune", 1f);
+        }, typeof(UnityEngine.UI.Image), typeof(AudioSource));
+        Host.Frame();
+        Assert.Same(ui.anim1[0], ui.myImage.sprite);
+        ui.PlayAnim2();
+        Host.Frame();
+        Assert.Same(ui.anim2[0], ui.myImage.sprite);
+        Assert.True(ui.myAudioSource.isPlaying);
+    }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vuforia;
 using Xunit;
 
 public class SceneryTests : EngineTest {
@@ -60,5 +61,23 @@ public class SceneryTests : EngineTest {
             Assert.Equal(i <= 20, spring != null);
         }
         Assert.Same(forest, Shows("Forest"));
+    }
+
+    [Fact]
+    public void AnAlreadyLoadedSceneryMovesToTheCardThatShowsItAgain() {
+        MainPlayScene.Load();
+        var other = new GameObject("environment2", typeof(TrackableBehaviour), typeof(EnvironmentTarget)).transform;
+        other.SetParent(Find<EnvironmentController>().transform, false);
+        MainPlayScene.See("environment");
+        var spring = Shows("SpringFestival");
+        LoseEnvironment(1.3f);
+        for (int i = 0; i < 2; i++) {
+            MainPlayScene.See("environment2");
+            MainPlayScene.Lose("environment2");
+            Host.RunSeconds(1.3f);
+        }
+        MainPlayScene.See("environment2");
+        Assert.True(spring.activeSelf);
+        Assert.Same(other, spring.transform.parent);
     }
 }

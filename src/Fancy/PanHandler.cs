@@ -119,6 +119,16 @@ namespace Fancy
 
                         lastPositionTouch0 = touchPosition0;
                         lastPositionTouch1 = touchPosition1;
+
+                        // A lifted finger leaves the other one to pan alone from where it is.
+                        if (touch1.phase == TouchPhase.Ended || touch1.phase == TouchPhase.Canceled)
+                        {
+                            _currentPosition = touchPosition0;
+                        }
+                        else if (touch0.phase == TouchPhase.Ended || touch0.phase == TouchPhase.Canceled)
+                        {
+                            _currentPosition = touchPosition1;
+                        }
                     }
                 }
             }

@@ -39,6 +39,8 @@ namespace Fancy {
             if (spriteCallback != null) {
                 Sprite sprite = Sprite.Create(screenshot, new Rect(0, 0, screenshot.width, screenshot.height), new Vector2(0.5f, 0.5f));
                 spriteCallback(sprite);
+            } else {
+                Destroy(screenshot);
             }
 
             if (!Application.isEditor) {
@@ -60,6 +62,10 @@ namespace Fancy {
 
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.augmreal.AugmrealActivity");
             jc.CallStatic("scanPhotos", path);
+        #elif UNITY_IPHONE
+            // The native album saver calls back with "true" or "false" once it is done.
+            _SaveImageToPhotosAlbumWithBinaryData(bytes, bytes.Length, callbackObject.name, callbackMethod);
+            return;
         #endif
 
             callbackObject.SendMessage(callbackMethod, "true");

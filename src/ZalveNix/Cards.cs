@@ -34,7 +34,7 @@ namespace ZalveNix {
         /// Each constant must equal the number of entries read for that colour. A count that is too
         /// large reads into the next group or past the end.
         /// </summary>
-        public const int kRedCardCount = 14, kBlueCardCount = 18, kGreenCardCount = 19, kPurpleCardCount = 20, kYellowCardCount = 25;
+        public const int kRedCardCount = 14, kBlueCardCount = 18, kGreenCardCount = 19, kPurpleCardCount = 20, kYellowCardCount = 31;
         public readonly Card[] cards = {
             new Card("tiger", "老虎", CardColor.Red, Scenery.Forest),
             new Card("dog", "狗", CardColor.Red, Scenery.Forest),
@@ -192,7 +192,7 @@ namespace ZalveNix {
         /// 黄色卡
         /// </summary>
         public Card[] GetYellowCards() {
-            // Yellow starts at 14 + 18 + 19 + 20 = 71, giving indices 71 to 95.
+            // Yellow starts at 14 + 18 + 19 + 20 = 71, giving indices 71 to 101.
             int startIndex = kRedCardCount + kBlueCardCount + kGreenCardCount + kPurpleCardCount;
             return GetSubCards(startIndex, kYellowCardCount);
         }
@@ -222,7 +222,7 @@ namespace ZalveNix {
         /// 14-31为蓝色卡，
         /// 32-50绿色卡，
         /// 51-70为紫色卡，
-        /// 71-95为黄色卡
+        /// 71-101为黄色卡
         /// </summary>
         public static void CheckCards() {
             // Logs each group's size and first and last names so the index ranges above can be
