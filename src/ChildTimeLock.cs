@@ -13,6 +13,8 @@ public class ChildTimeLock : MonoBehaviour
 
 	internal const int REST_MINUTES = 5; 
 
+	const int SECONDS_PER_MINUTE = 60;
+
 	internal const string kLockedState = "Locked";
 	internal const string kLockStartTime = "LockStartTime";
 
@@ -52,9 +54,8 @@ public class ChildTimeLock : MonoBehaviour
         if (_lockTimer == null) {
             _lockTimer = new YTimer();
 			_lockTimer.callbackOnTimesUp = LockTimeIsUp;
-            // 5 times 60, so the rest lasts 300 seconds; PLAY_MINUTES3 doubles here as seconds per
-            // minute.
-            _lockTimer.totalSeconds = REST_MINUTES * PLAY_MINUTES3;
+            // 5 times 60, so the rest lasts 300 seconds.
+            _lockTimer.totalSeconds = REST_MINUTES * SECONDS_PER_MINUTE;
         }
         return _lockTimer;
     }
@@ -224,7 +225,7 @@ public class ChildTimeLock : MonoBehaviour
 	public void LoadMaxPlayTime(){
 		// The value is stored in minutes, with 15 when nothing has been saved.
 		int maxMinutes = PlayerPrefs.GetInt(kMaxPlayTime, PLAY_MINUTES1);
-        _playTimer.totalSeconds = maxMinutes * PLAY_MINUTES3 ;
+        _playTimer.totalSeconds = maxMinutes * SECONDS_PER_MINUTE ;
 	}
 
     void LoadLockState()

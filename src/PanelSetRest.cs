@@ -29,7 +29,7 @@ public class PanelSetRest : MonoBehaviour
 		
 		// The default of 15 matches the first choice. A stored value other than 15, 30 or 60
 		// leaves the sprites and tick unchanged.
-		int maxPlayTime = PlayerPrefs.GetInt ("MaxPlayTime", 15);
+		int maxPlayTime = PlayerPrefs.GetInt (ChildTimeLock.kMaxPlayTime, ChildTimeLock.PLAY_MINUTES1);
 		SetClockImg (maxPlayTime);
 	}
 	
@@ -51,17 +51,17 @@ public class PanelSetRest : MonoBehaviour
 	/// </summary>
 	void SetClockImg(int interval){
 		Vector3 pos = gou.localPosition;
-		if (interval == 15) {
+		if (interval == ChildTimeLock.PLAY_MINUTES1) {
 			clock1.sprite = pic1_1;
 			clock2.sprite = pic2_2;
 			clock3.sprite = pic3_2;
 			pos.x = clock1.transform.localPosition.x;
-		}else if (interval == 30){
+		}else if (interval == ChildTimeLock.PLAY_MINUTES2){
 			clock1.sprite = pic1_2;
 			clock2.sprite = pic2_1;
 			clock3.sprite = pic3_2;
 			pos.x = clock2.transform.localPosition.x;
-		}else if (interval == 60){
+		}else if (interval == ChildTimeLock.PLAY_MINUTES3){
 			clock1.sprite = pic1_2;
 			clock2.sprite = pic2_2;
 			clock3.sprite = pic3_1;
@@ -89,16 +89,16 @@ public class PanelSetRest : MonoBehaviour
 		SoundPlayer.Play (SceneParentsCenter.instance.btnSound);
 		switch (num) {
 		case 1:
-			PlayerPrefs.SetInt("MaxPlayTime", 15);
-			SetClockImg(15);
+			PlayerPrefs.SetInt(ChildTimeLock.kMaxPlayTime, ChildTimeLock.PLAY_MINUTES1);
+			SetClockImg(ChildTimeLock.PLAY_MINUTES1);
 			break;
 		case 2:
-			PlayerPrefs.SetInt("MaxPlayTime", 30);
-			SetClockImg(30);
+			PlayerPrefs.SetInt(ChildTimeLock.kMaxPlayTime, ChildTimeLock.PLAY_MINUTES2);
+			SetClockImg(ChildTimeLock.PLAY_MINUTES2);
 			break;
 		case 3:
-			PlayerPrefs.SetInt("MaxPlayTime", 60);
-			SetClockImg(60);
+			PlayerPrefs.SetInt(ChildTimeLock.kMaxPlayTime, ChildTimeLock.PLAY_MINUTES3);
+			SetClockImg(ChildTimeLock.PLAY_MINUTES3);
 			break;
 		}
 		// A running ChildTimeLock reloads the limit so the new value takes effect at once.
