@@ -117,7 +117,7 @@ public class PanelBabyInfo : MonoBehaviour {
 			textName = transform.FindChild("Menu1/Text2").GetComponent<Text>();
 		}
 
-		string babyName = PlayerPrefs.GetString("name");
+		string babyName = PlayerPrefs.GetString(SceneParentsCenter.SAVE_NAME);
 		if (string.IsNullOrEmpty(babyName))
 		{
 			textName.text = "未设置";
@@ -133,9 +133,9 @@ public class PanelBabyInfo : MonoBehaviour {
 		}
 		
 		// Year 0 means no birthday saved, and then the label keeps its prefab text.
-		int year = PlayerPrefs.GetInt("year", 0);
-		int month = PlayerPrefs.GetInt("month");
-		int day = PlayerPrefs.GetInt("day");
+		int year = PlayerPrefs.GetInt(SceneParentsCenter.SAVE_BIRTHDAY_YEAR, 0);
+		int month = PlayerPrefs.GetInt(SceneParentsCenter.SAVE_BIRTHDAY_MONTH);
+		int day = PlayerPrefs.GetInt(SceneParentsCenter.SAVE_BIRTHDAY_DAY);
 		
 		if (year != 0)
 		{
@@ -148,7 +148,7 @@ public class PanelBabyInfo : MonoBehaviour {
 		}
 		
 		// 1 is the default, so an unset sex shows as a boy.
-		int babySex = PlayerPrefs.GetInt("sex", 1);
+		int babySex = PlayerPrefs.GetInt(SceneParentsCenter.SAVE_SEX, 1);
 		textSex.text = babySex == 1 ? "小王子" : "小公主";
 	}
 }

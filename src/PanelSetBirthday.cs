@@ -19,12 +19,12 @@ public class PanelSetBirthday : MonoBehaviour {
 		BTool.MoveUIAnchored(plate, Vector2.zero, 0.2f);
 		
 		// Year 0 means unset, and then the selectors keep whatever they last showed.
-		int year = PlayerPrefs.GetInt("year", 0);
+		int year = PlayerPrefs.GetInt(SceneParentsCenter.SAVE_BIRTHDAY_YEAR, 0);
 		if (year != 0)
 		{
 			dateSelector.yearScroll.SetCurr(year);
-			dateSelector.monthScroll.SetCurr(PlayerPrefs.GetInt("month"));
-			dateSelector.dayScroll.SetCurr(PlayerPrefs.GetInt("day"));
+			dateSelector.monthScroll.SetCurr(PlayerPrefs.GetInt(SceneParentsCenter.SAVE_BIRTHDAY_MONTH));
+			dateSelector.dayScroll.SetCurr(PlayerPrefs.GetInt(SceneParentsCenter.SAVE_BIRTHDAY_DAY));
 		}
 	}
 
@@ -49,9 +49,9 @@ public class PanelSetBirthday : MonoBehaviour {
 		int day = dateSelector.dayScroll.GetCurr();
 		
 		// Year, month and day are saved as the selectors give them, without checking the date.
-		PlayerPrefs.SetInt("year", year);
-		PlayerPrefs.SetInt("month", month);
-		PlayerPrefs.SetInt("day", day);
+		PlayerPrefs.SetInt(SceneParentsCenter.SAVE_BIRTHDAY_YEAR, year);
+		PlayerPrefs.SetInt(SceneParentsCenter.SAVE_BIRTHDAY_MONTH, month);
+		PlayerPrefs.SetInt(SceneParentsCenter.SAVE_BIRTHDAY_DAY, day);
 		
 		SceneParentsCenter.instance.panelBabyInfo.Refresh();
 		

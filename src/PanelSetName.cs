@@ -22,7 +22,7 @@ public class PanelSetName : MonoBehaviour {
 		BTool.MoveUIAnchored(plate, new Vector3(0, -800, 0));
 		BTool.MoveUIAnchored(plate, Vector2.zero, 0.2f);
 
-		string babyName = PlayerPrefs.GetString("name");
+		string babyName = PlayerPrefs.GetString(SceneParentsCenter.SAVE_NAME);
 		if (string.IsNullOrEmpty(babyName))
 		{
 			inputField.text = defaultInput;
@@ -52,7 +52,7 @@ public class PanelSetName : MonoBehaviour {
 		// An empty entry or an untouched placeholder leaves the stored name unchanged.
 		if (!string.IsNullOrEmpty(inputField.text) && !inputField.text.Equals(defaultInput))
 		{
-			PlayerPrefs.SetString("name", inputField.text);
+			PlayerPrefs.SetString(SceneParentsCenter.SAVE_NAME, inputField.text);
 			
 			SceneParentsCenter.instance.panelBabyInfo.Refresh();
 		}

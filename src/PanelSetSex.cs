@@ -24,7 +24,7 @@ public class PanelSetSex : MonoBehaviour
 		BTool.MoveUIAnchored(plate, new Vector3(0,-800,0));
 		BTool.MoveUIAnchored(plate, Vector2.zero, 0.2f);
 		
-		sex = PlayerPrefs.GetInt("sex", 1);
+		sex = PlayerPrefs.GetInt(SceneParentsCenter.SAVE_SEX, 1);
 		ChangeBtn(sex);
 	}
 	
@@ -72,8 +72,7 @@ public class PanelSetSex : MonoBehaviour
 	{
 		SoundPlayer.Play(SceneParentsCenter.instance.btnSound);
 		
-		// This uses the same key as SceneParentsCenter.SAVE_SEX.
-		PlayerPrefs.SetInt("sex", sex);
+		PlayerPrefs.SetInt(SceneParentsCenter.SAVE_SEX, sex);
 		
 		SceneParentsCenter.instance.panelBabyInfo.Refresh();
 		
