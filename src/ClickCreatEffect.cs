@@ -14,7 +14,7 @@ public class ClickCreatEffect : MonoBehaviour
 		GameObject effect = (GameObject)Instantiate (EffectObject);
 		// The effect becomes a sibling of this object and sits at the parent's origin with no
 		// rotation and unit scale.
-		effect.transform.parent = gameObject.transform.parent.transform;
+		effect.transform.parent = gameObject.transform.parent;
 		effect.transform.localPosition = Vector3.zero;
 		effect.transform.localEulerAngles = Vector3.zero;
 		effect.transform.localScale = Vector3.one;

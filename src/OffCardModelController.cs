@@ -69,7 +69,7 @@ public class OffCardModelController : MonoBehaviour
 		get {
 			if (_verticalRotationRoot == null) {
 				var obj = new GameObject ();
-				obj.transform.SetParent (translationRoot.transform, false);
+				obj.transform.SetParent (translationRoot, false);
 
 				_verticalRotationRoot = obj.transform;
 			}
@@ -188,13 +188,13 @@ public class OffCardModelController : MonoBehaviour
 				// a two-finger pan never changes the zoom.
 				var originalZ = translationRoot.localPosition.z;
 				var position = translationRoot.position;
-				var positionInVo = vCamera.WorldToScreenPoint(position);
+				var positionOnScreen = vCamera.WorldToScreenPoint(position);
 
 				var lastTouchPosition = pan.lastPosition;
 				var currentTouchPosition = pan.currentPosition;
 
-				var lastInWorld = vCamera.ScreenToWorldPoint(new Vector3(lastTouchPosition.x, lastTouchPosition.y, positionInVo.z));
-				var currentInWorld = vCamera.ScreenToWorldPoint(new Vector3(currentTouchPosition.x, currentTouchPosition.y, positionInVo.z));
+				var lastInWorld = vCamera.ScreenToWorldPoint(new Vector3(lastTouchPosition.x, lastTouchPosition.y, positionOnScreen.z));
+				var currentInWorld = vCamera.ScreenToWorldPoint(new Vector3(currentTouchPosition.x, currentTouchPosition.y, positionOnScreen.z));
 				var offset = currentInWorld - lastInWorld;
 				position += offset;
 

@@ -4,8 +4,8 @@ using Fancy ;
 
 public class PhotoPreviewUI : MonoBehaviour {
 
-	public const float kPreviewWidth = 1250 ;
-	public const float kPreviewWidth2 = 1400 ;
+	public const float kPreviewHeight = 1250 ;
+	public const float kPreviewHeight2 = 1400 ;
 	
 	public Image photoPreviewImage ;
 	public Image photoPreviewImage2 ;
@@ -25,17 +25,17 @@ public class PhotoPreviewUI : MonoBehaviour {
 		// update image.
 		photoPreviewImage.sprite = sprite ;
 		// update the image size.
-		photoPreviewImage.GetComponent<RectTransform>().sizeDelta = GetScaledPreviewImageSize(kPreviewWidth) ;
-		photoPreviewImage2.GetComponent<RectTransform>().sizeDelta = GetScaledPreviewImageSize(kPreviewWidth2) ;
+		photoPreviewImage.GetComponent<RectTransform>().sizeDelta = GetScaledPreviewImageSize(kPreviewHeight) ;
+		photoPreviewImage2.GetComponent<RectTransform>().sizeDelta = GetScaledPreviewImageSize(kPreviewHeight2) ;
 	}
 	
 	/// <summary>
 	/// Keeps the screen's aspect ratio with the height fixed; on a 1920x1080 screen, 1250 gives a
 	/// width of about 2222.
 	/// </summary>
-	Vector2 GetScaledPreviewImageSize(float myWidth){
-		float imageWidth = (float)(Screen.width/((float)Screen.height)*(float)myWidth) ;
-		return new Vector2(imageWidth, myWidth) ;
+	Vector2 GetScaledPreviewImageSize(float height){
+		float imageWidth = Screen.width / (float)Screen.height * height ;
+		return new Vector2(imageWidth, height) ;
 	}
 
 	// @brief share photo to wechat

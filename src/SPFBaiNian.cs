@@ -39,7 +39,7 @@ public class SPFBaiNian : MonoBehaviour {
 
 			zhunxingUI = (Instantiate (zhunxingUIPrefab, Vector3.zero, Quaternion.identity) as
 				GameObject).GetComponent<SPFZhunxing> ();
-			Canvas canvas=(Canvas)FindObjectOfType<Canvas>();
+			Canvas canvas=FindObjectOfType<Canvas>();
 			if (!canvas) {
 				// Creates a canvas when the scene has none.
 				canvas=BTool.CreateCanvas (1280, 1920);

@@ -9,6 +9,6 @@ public class starRotateAnimation : MonoBehaviour
     {
         // Orbits the position of fatherTransform around the up axis of that object's parent, at
         // speed degrees per second.
-        gameObject.transform.RotateAround(fatherTransform.position, fatherTransform.parent.transform.up, speed * Time.deltaTime);
+        gameObject.transform.RotateAround(fatherTransform.position, fatherTransform.parent.up, speed * Time.deltaTime);
     }
 }
