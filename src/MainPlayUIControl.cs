@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public class AboutControl:MonoBehaviour{
-	public AudioSource source;
-	public AudioClip buttonSound;
-	public void GoToMainMenu(){
-		source.PlayOneShot (buttonSound);
-		Application.LoadLevel("MainMenu");
-	}
-}
-
 public class MainPlayUIControl:MonoBehaviour{
 	public AudioSource source;
 	public AudioClip buttonSound;
